@@ -85,15 +85,16 @@ public class LevelMenu : MonoBehaviour {
 	public void SwitchCars() {
 		currentCar++;
 		for (int i = 0; i < Cars.Length; i++) {
-			// Car i moves to slot (currentCar + i) % n. With 3 cars and currentCar 1, car 0 goes
-			// to slot 1, car 1 to slot 2 and car 2 to slot 0.
-			Cars [i].transform.localPosition = CarPositions[(currentCar + i) % Cars.Length];
+			// Car i moves to slot (i - currentCar) mod n, so the current car stands in slot 0. With 3
+			// cars and currentCar 1, car 0 goes to slot 2, car 1 to slot 0 and car 2 to slot 1.
+			int slot = ((i - currentCar) % Cars.Length + Cars.Length) % Cars.Length;
+			Cars [i].transform.localPosition = CarPositions[slot];
 			// Only the car in slot 0 turns and plays particles.
-			Cars[i].GetComponent<RotateGameObject>().enabled = (currentCar + i) % Cars.Length == 0;
+			Cars[i].GetComponent<RotateGameObject>().enabled = slot == 0;
 			// Resets any turn left over from RotateGameObject.
 			Cars[i].transform.localEulerAngles = initialCarRotation;
 
-			if ((currentCar + i) % Cars.Length == 0) {
+			if (slot == 0) {
 				Cars[i].GetComponentsInChildren<ParticleSystem>().ToList().ForEach(p => p.Play());
 			} else {
 				Cars[i].GetComponentsInChildren<ParticleSystem>().ToList().ForEach(p => p.Stop());
