@@ -81,6 +81,7 @@ public class MenuTests {
 		menu.SwitchCars ();
 		menu.UnlockCar ();
 		Assert.True (PlayerPrefsX.GetBool (menu.Cars [1].name, false));
+		Assert.True (menu.Cars [1].GetComponent<RotateGameObject> ().enabled);
 		Assert.Contains ("interstitial ad shown", output.ToString ());
 		Assert.True (menu.StartButton.activeSelf);
 		menu = Load ();
